@@ -372,12 +372,13 @@ public class EventHandler : MonoBehaviour
 
 	public void onFastRunBtnDown()
 	{
-		// On the first level, the first fast press resumes the game paused by PopUpWait and starts
-		// the hints Invoke1, Invoke2 and Invoke3, 3 s apart.
+		// On the first level, the first fast press resumes the game paused by PopUpWait, lets the
+		// push button work and starts the hints Invoke1, Invoke2 and Invoke3, 3 s apart.
 		if(UserPrefs.currentLevel == 0 && !once)
 		{
 			once = true;
 			Time.timeScale = 1;
+			canUsePushBtn = true;
 			obj.CrossFade(Text,Images,1.0f,0.3f);
 			Invoke("Invoke1",3);
 			SingeltonBase<SoundManager>.Instance.playRunSound();
@@ -520,6 +521,7 @@ public class EventHandler : MonoBehaviour
 	private void Invoke1()
 	{
 		EasyButton.gameObject.SetActive(true);
+		canUsePullBtn = true;
 		SpeedUpPopUp.SetActive(false);
 		SpeedDown.SetActive(true);
 		Invoke("Invoke2",3.0f);

@@ -271,6 +271,10 @@ public class LevelsPreview : MonoBehaviour
 			handle.SpeedUpPopUp.SetActive (true);
 			Invoke ("HideSpeedUpPopup", 5);
 		}
+		// On the first level the tutorial's popup pauses the race 5 s after the start.
+		if (UserPrefs.currentLevel == 0) {
+			handle.ShowSpeedUpPopUp ();
+		}
 	}
 
 	void HideSpeedUpPopup()

@@ -47,6 +47,10 @@ public class Loading : MonoBehaviour
 		SingeltonBase<SoundManager>.Instance.stopRunSound ();
 		SingeltonBase<SoundManager>.Instance.stopWalkSound ();
 		SingeltonBase<SoundManager>.Instance.stopFastRunSound ();
+
+		// Loads the next scene in the background; the begin button lets it activate.
+		LoadingOperation = UnityEngine.Application.LoadLevelAsync (UnityEngine.Application.loadedLevel + 1);
+		LoadingOperation.allowSceneActivation = false;
 	}
 
 	void Update ()

@@ -70,28 +70,24 @@ public class SurvivalMode : MonoBehaviour
 		// Unity still sends trigger messages to disabled components, so this check is what keeps
 		// other modes out.
 		if (enabled) {
+			// The lap is counted and the shown rider count drops only on the first crossing by any
+			// rider.
+			if (!justOnce && (collide.CompareTag ("AIHorses") || collide.CompareTag ("Player"))) {
+				justOnce = true;
+				refObj.Lap++;
+				if (numOfPlayers != null) {
+					int players = int.Parse (numOfPlayers.text);
+					players--;
+					numOfPlayers.text = players.ToString ();
+				}
+			}
 			if (collide.CompareTag ("AIHorses")) {
 				position++;
-				// The lap is counted only on the first crossing by any rider.
-				if (!justOnce) {
-					justOnce = true;
-					refObj.Lap++;
-				}
 				AIEliminator (collide);
 			}
 			if (collide.CompareTag ("Player")) {
 				position++;
 				PlayerEntered = true;
-				// The shown rider count drops only when the player is the first to cross.
-				if (!justOnce) {
-					justOnce = true;
-					refObj.Lap++;
-					if (numOfPlayers != null) {
-						int players = int.Parse (numOfPlayers.text);
-						players--;
-						numOfPlayers.text = players.ToString ();
-					}
-				}
 			}
 		}
 	}
