@@ -39,7 +39,7 @@ public static class Program
 	}
 
 	/// <summary>
-	/// One line of what the screen shows: texts with their alpha, bars, scrollbars, camera and time scale.
+	/// One line of what the screen shows: texts, sprites, bars, scrollbars, camera and time scale.
 	/// </summary>
 	static string Screen(int second)
 	{
@@ -49,6 +49,13 @@ public static class Program
 			if (text.text != "")
 			{
 				parts.Add(string.Format("\"{0}\"{1}", text.text, text.canvasRenderer.GetAlpha() < 1 ? "(faded)" : ""));
+			}
+		}
+		foreach (Image image in UnityEngine.Object.FindObjectsOfType<Image>())
+		{
+			if (image.sprite != null && image.enabled)
+			{
+				parts.Add("[" + image.sprite.name + "]");
 			}
 		}
 		string line = second + "s " + string.Join(" ", parts) + " | bars";

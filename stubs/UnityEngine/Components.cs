@@ -77,12 +77,10 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collider collider;
 		public GameObject gameObject;
 
 		internal Collision(Collider collider)
 		{
-			this.collider = collider;
 			gameObject = collider.gameObject;
 		}
 	}
