@@ -22,12 +22,10 @@ public class GameManager : SingeltonBase<GameManager>
 		PAUSEMENU
 	}
 
-	public SoundState currentSoundState;
 	public GameState currentGameState;
 
 	public void ChangeState(SoundState sound)
 	{
-		currentSoundState = sound;
 		if (sound != SoundState.NONE)
 		{
 			SingeltonBase<SoundManager>.Instance.PlaySound(sound);
