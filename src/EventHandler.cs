@@ -121,9 +121,8 @@ public class EventHandler : MonoBehaviour
 			// empties a full bar in 62.5 s.
 			staminaDecreaseFactor = (0.08f/UserPrefs.Item1Stamina);
 			staminaIncreaseFactor = UserPrefs.Item1Stamina/100;
+			staminaIncreaseFactor = 0.02f;
 		}
-
-		staminaIncreaseFactor = 0.02f;
 
 		
 		// Example: originalSpeed 10 gives fast 14 and slow 6, and a normal bar of 10/14, about
@@ -183,7 +182,7 @@ public class EventHandler : MonoBehaviour
 		}
 		else if(isSlowBtnPressed)
 		{
-			// 0.02 × 0.5 refills 0.01 per second, so empty to full takes 100 s.
+			// Outside double bet, 0.02 × 0.5 refills 0.01 per second, so empty to full takes 100 s.
 			staminaBar.fillAmount +=Time.deltaTime* staminaIncreaseFactor * 0.5f;		
 			
 			speedBarFactor = 0.0f;

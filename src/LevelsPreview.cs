@@ -321,10 +321,11 @@ public class LevelsPreview : MonoBehaviour
 
 	/// <summary>
 	/// Cuts the flyover and goes straight to the fade into play. The button is hidden so it cannot
-	/// be pressed twice.
+	/// be pressed twice, and a flyover not yet started is called off.
 	/// </summary>
 	public void SkipButton()
 	{
+		CancelInvoke ("PlayPreviewFunction");
 		PlayPreview = false;
 		ButtonSkip.interactable = false;
 		ButtonSkip.GetComponent<UnityEngine.UI.Image>().enabled = false;

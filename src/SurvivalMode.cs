@@ -70,8 +70,8 @@ public class SurvivalMode : MonoBehaviour
 		// Unity still sends trigger messages to disabled components, so this check is what keeps
 		// other modes out.
 		if (enabled) {
-			// The lap is counted and the shown rider count drops only on the first crossing by any
-			// rider.
+			// The lap is counted and the shown rider count drops only on the lap's first crossing by
+			// any rider.
 			if (!justOnce && (collide.CompareTag ("AIHorses") || collide.CompareTag ("Player"))) {
 				justOnce = true;
 				refObj.Lap++;
@@ -103,6 +103,10 @@ public class SurvivalMode : MonoBehaviour
 		{
 			collide.GetComponent<AIHorseMap>().bar.transform.GetChild(0).transform.GetChild(0).GetComponent<UnityEngine.UI.Image>().enabled = false;//Turn off the dot representing the player
 			Destroy(collide.gameObject);
+			// The lap ends with its last arrival, so the next crossing starts the next lap.
+			position = 0;
+			justOnce = false;
+			PlayerEntered = false;
 		}
 		else
 		{

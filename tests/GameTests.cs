@@ -138,6 +138,12 @@ public class GameTests
 		Assert.False(Find<Button>("SkipButton").interactable);
 		Run(0.6f);
 		Assert.True(Camera.main.GetComponent<SmoothFollow>().enabled);
+
+		// Skipped before the flyover starts, the flyover does not start later and hold the camera.
+		Start("race", Variables.ModeType.StoryMode, 3);
+		Send("SkipButton");
+		Run(2);
+		Assert.True(Vector3.Distance(GameObject.Find("PreviewPoint0").transform.position, Camera.main.transform.position) > 5);
 	}
 
 	[Fact]
@@ -365,6 +371,18 @@ public class GameTests
 		RunUntil(() => GameObject.FindGameObjectsWithTag("AIHorses").Length == 4);
 		Assert.Equal(4, Array.FindAll(Find<LevelsPreview>("Manager").AIPlayerDots, dot => dot.enabled).Length);
 		Assert.Null(GameObject.Find("LevelFailedPanel"));
+
+		// Coming round to the same gate, the riders start the next lap there and its last arrival is
+		// out.
+		Player.transform.position = new Vector3(Player.transform.position.x, Player.transform.position.y, 47);
+		foreach (GameObject rival in GameObject.FindGameObjectsWithTag("AIHorses"))
+		{
+			rival.transform.position = new Vector3(rival.transform.position.x, rival.transform.position.y, 45);
+		}
+		RunUntil(() => Player.transform.position.z > 60);
+		Assert.Equal(3, Find<Refrences>("Manager").Lap);
+		Assert.Equal("4", riders.text);
+		Assert.Equal(3, GameObject.FindGameObjectsWithTag("AIHorses").Length);
 	}
 
 	[Fact]

@@ -213,7 +213,12 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			SceneManager.Schedule(time, delegate { SceneManager.Call(this, methodName); }, this, false);
+			SceneManager.Schedule(time, delegate { SceneManager.Call(this, methodName); }, this, false).name = methodName;
+		}
+
+		public void CancelInvoke(string methodName)
+		{
+			SceneManager.pending.RemoveAll(p => p.owner == this && p.name == methodName);
 		}
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate)

@@ -14,6 +14,7 @@ namespace UnityEngine.SceneManagement
 		{
 			public double due;
 			public int frame;
+			public string name;
 			public Action action;
 			public MonoBehaviour owner;
 			public bool routine;
