@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Drives the rival's progress bar from its distance to the current map point relative to the whole
@@ -35,7 +36,7 @@ public class AIHorseMap : MonoBehaviour{
 	
 	//Scrollbar
 	[HideInInspector]
-	public UnityEngine.UI.Scrollbar bar;
+	public Scrollbar bar;
 	
 	/* *****************************
 	/* Start Method

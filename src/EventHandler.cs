@@ -452,7 +452,7 @@ public class EventHandler : MonoBehaviour
 
 	private Text speedBoostText;
 
-	UnityEngine.Coroutine routine;
+	Coroutine routine;
 
 	bool once;
 	public void onSpeedBoosterBtnClick()
@@ -487,8 +487,8 @@ public class EventHandler : MonoBehaviour
 	
 	private FadeInOut obj;
 
-	UnityEngine.UI.Image []LoadingImages;
-	UnityEngine.UI.Text []LoadingText;
+	Image []LoadingImages;
+	Text []LoadingText;
 
 	public GameObject SpeedUpPopUp;
 

@@ -3,13 +3,14 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 /// <summary>
 /// This script plays the pre game preview before the start of the game
 /// </summary>
 public class LevelsPreview : MonoBehaviour
 {
-	public UnityEngine.Transform PreviewPointsMainParent;
+	public Transform PreviewPointsMainParent;
 	Transform[] PreviewPointsParent;
 	Transform[] PointGroup;
 
@@ -22,11 +23,11 @@ public class LevelsPreview : MonoBehaviour
 	Vector3 TargetPosition;
 	Quaternion TargetRotation;
 
-	public UnityEngine.UI.Image BlackImage;
-	public UnityEngine.UI.Button ButtonSkip;
+	public Image BlackImage;
+	public Button ButtonSkip;
 	public GameObject survivalModePanel;
 
-	public UnityEngine.UI.Text CountDownText;
+	public Text CountDownText;
 
 	public GameObject DoubleRewardText;
 
@@ -36,11 +37,11 @@ public class LevelsPreview : MonoBehaviour
 	float timer;
 
 	public StableDoors[] stableDoors;
-	public UnityEngine.UI.Image[] AIPlayerDots;
+	public Image[] AIPlayerDots;
 
-	public UnityEngine.Transform Stable;
-	public UnityEngine.Transform StablePositionsPerLevelParent;
-	UnityEngine.Transform[] StablePositionPerLevel;
+	public Transform Stable;
+	public Transform StablePositionsPerLevelParent;
+	Transform[] StablePositionPerLevel;
 
 	private int CurrentLevel;
 
@@ -66,7 +67,7 @@ public class LevelsPreview : MonoBehaviour
 		SingeltonBase<GAManager>.Instance.LogProgressionEvent (GAProgressionStatus.Start, "WildWest", "WildWest", levelName, 0);
 		Variables.GamePlayPostImage = false;
 
-		handle = UnityEngine.GameObject.FindWithTag ("Hud").GetComponent<EventHandler> ();
+		handle = GameObject.FindWithTag ("Hud").GetComponent<EventHandler> ();
 		StatsWindows = handle.gameObject.transform.FindChild("TopLeft").FindChild("Stats").GetComponentInParent<MovementEffect>();
 
 		Obj = gameObject.GetComponent<FadeInOut>();
@@ -79,7 +80,7 @@ public class LevelsPreview : MonoBehaviour
 		devObj = gameObject.GetComponent<LevelsDevelopment>();
 		refObj.HideHud(0,false);
 		PlayPreview2 = justOnce = false;
-		MainCamera = UnityEngine.Camera.main.transform;
+		MainCamera = Camera.main.transform;
 		PreviewPointsParent = refObj.GetPath(PreviewPointsMainParent, PreviewPointsParent);
 
 		PreviewPerLevel();
@@ -89,7 +90,7 @@ public class LevelsPreview : MonoBehaviour
 
 		// Turned off so it does not fight the scripted camera; PreviewToPlaySwitch turns it back
 		// on.
-		UnityEngine.Camera.main.GetComponent<SmoothFollow>().enabled = false;
+		Camera.main.GetComponent<SmoothFollow>().enabled = false;
 		Invoke("PlayPreviewFunction",0.5f);
 		TargetPosition = PointGroup[index].position;
 		TargetRotation = PointGroup[index].rotation;
@@ -112,7 +113,7 @@ public class LevelsPreview : MonoBehaviour
 	{
 		if(PlayPreview)
 		{
-			timer -= UnityEngine.Time.deltaTime;
+			timer -= Time.deltaTime;
 
 			// For the first 3 seconds the camera is pinned to point 0.
 			if(timer > 0)
@@ -152,7 +153,7 @@ public class LevelsPreview : MonoBehaviour
 						// Steps back to the last point so the reads below stay in range.
 						index -= 1;
 						ButtonSkip.interactable = false;
-						ButtonSkip.GetComponent<UnityEngine.UI.Image>().enabled = false;
+						ButtonSkip.GetComponent<Image>().enabled = false;
 						Invoke("SwitchToPlay",1f);
 					}
 
@@ -201,22 +202,22 @@ public class LevelsPreview : MonoBehaviour
 	/// </summary>
 	void EnablePlayer(bool value)
 	{
-		UnityEngine.GameObject.FindWithTag("Player").GetComponent<PlayerController>().enabled = value;
-		UnityEngine.GameObject.FindWithTag("Player").GetComponent<JumpOnSwipe>().enabled = value;
+		GameObject.FindWithTag("Player").GetComponent<PlayerController>().enabled = value;
+		GameObject.FindWithTag("Player").GetComponent<JumpOnSwipe>().enabled = value;
 
 		if (value) {
-			UnityEngine.GameObject.FindWithTag("Player").GetComponent<PlayerController>().playerAnimation.RunAnimation();//Just show run anim don't code regarding speed
-			UnityEngine.GameObject.FindWithTag("Player").GetComponent<PlayerEffectsController>().playRunEffect();
+			GameObject.FindWithTag("Player").GetComponent<PlayerController>().playerAnimation.RunAnimation();//Just show run anim don't code regarding speed
+			GameObject.FindWithTag("Player").GetComponent<PlayerEffectsController>().playRunEffect();
 		}
 	}
 
 	void PreviewToPlaySwitch()
 	{
 		BlackImage.CrossFadeAlpha(0,0.5f,true);
-		UnityEngine.Camera.main.GetComponent<SmoothFollow>().enabled = true;
+		Camera.main.GetComponent<SmoothFollow>().enabled = true;
 		Invoke("ReadySteadyGo",0.5f);
 		// Records the device's sideways tilt at hand-over as the player's reference value.
-		UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerController>().accelerometerRefrenceVal = UnityEngine.Input.acceleration.x;
+		GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerController>().accelerometerRefrenceVal = Input.acceleration.x;
 	}
 
 	void ReadySteadyGo()
@@ -284,7 +285,7 @@ public class LevelsPreview : MonoBehaviour
 
 	void RunAIRiders()
 	{
-		AIRiders = UnityEngine.GameObject.FindGameObjectsWithTag ("AIRiders");
+		AIRiders = GameObject.FindGameObjectsWithTag ("AIRiders");
 		for (int i = 0; i < AIRiders.Length; i++) {
 			AIRiders [i].GetComponent<Animator> ().SetBool ("Run", true);
 			AIRiders [i].GetComponent<Animator> ().SetFloat ("RunParameter", 1);
@@ -328,7 +329,7 @@ public class LevelsPreview : MonoBehaviour
 		CancelInvoke ("PlayPreviewFunction");
 		PlayPreview = false;
 		ButtonSkip.interactable = false;
-		ButtonSkip.GetComponent<UnityEngine.UI.Image>().enabled = false;
+		ButtonSkip.GetComponent<Image>().enabled = false;
 		SwitchToPlay();
 	}
 

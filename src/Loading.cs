@@ -1,19 +1,20 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// This class handles the loading of the game and spawning all the objects
 /// </summary>
 public class Loading : MonoBehaviour
 {
-	UnityEngine.UI.Image[] Images;
-	UnityEngine.UI.Text[] Text;
+	Image[] Images;
+	Text[] Text;
 	FadeInOut obj;
-	public UnityEngine.UI.Image AdsImage;
-	public UnityEngine.GameObject loadingPanel;
-	public UnityEngine.GameObject beginBtn;
-	UnityEngine.AsyncOperation loadingOperation;
+	public Image AdsImage;
+	public GameObject loadingPanel;
+	public GameObject beginBtn;
+	AsyncOperation loadingOperation;
 
-	public UnityEngine.AsyncOperation LoadingOperation {
+	public AsyncOperation LoadingOperation {
 		get {
 			return loadingOperation;
 		}
@@ -28,12 +29,12 @@ public class Loading : MonoBehaviour
 	void Awake()
 	{
 		// The fade only runs in the scenes at build index 1 and 2.
-		if(UnityEngine.Application.loadedLevel == 1 || UnityEngine.Application.loadedLevel == 2)
+		if(Application.loadedLevel == 1 || Application.loadedLevel == 2)
 		{
-			Images = GetComponentsInChildren<UnityEngine.UI.Image>();
-			Text = GetComponentsInChildren<UnityEngine.UI.Text>();
+			Images = GetComponentsInChildren<Image>();
+			Text = GetComponentsInChildren<Text>();
 
-			obj=UnityEngine.GameObject.FindWithTag("Referrer").GetComponent<FadeInOut>();
+			obj=GameObject.FindWithTag("Referrer").GetComponent<FadeInOut>();
 			obj.CrossFade(Text,Images, 0, 0);
 			obj.CrossFade(Text,Images,1f,0.01f);
 		}
@@ -49,7 +50,7 @@ public class Loading : MonoBehaviour
 		SingeltonBase<SoundManager>.Instance.stopFastRunSound ();
 
 		// Loads the next scene in the background; the begin button lets it activate.
-		LoadingOperation = UnityEngine.Application.LoadLevelAsync (UnityEngine.Application.loadedLevel + 1);
+		LoadingOperation = Application.LoadLevelAsync (Application.loadedLevel + 1);
 		LoadingOperation.allowSceneActivation = false;
 	}
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Holds what the scene's scripts share: the lap, the map points, the rival horses and the player.
@@ -29,9 +30,9 @@ public class Refrences : MonoBehaviour
 	/// <summary>
 	/// Each call gives the next of the HUD's rival bars.
 	/// </summary>
-	public UnityEngine.UI.Scrollbar GetAIHorseScrollBar()
+	public Scrollbar GetAIHorseScrollBar()
 	{
-		UnityEngine.UI.Scrollbar[] bars = GameObject.FindWithTag("Hud").GetComponentsInChildren<UnityEngine.UI.Scrollbar>();
+		Scrollbar[] bars = GameObject.FindWithTag("Hud").GetComponentsInChildren<Scrollbar>();
 		return bars[scrollBarIndex++];
 	}
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class SurvivalMode : MonoBehaviour 
 {
@@ -14,7 +15,7 @@ public class SurvivalMode : MonoBehaviour
 	EventHandler handle;
 
 	public GameObject numOfPlayersPanel;
-	UnityEngine.UI.Text numOfPlayers;
+	Text numOfPlayers;
 
 	private void Awake()
 	{
@@ -41,7 +42,7 @@ public class SurvivalMode : MonoBehaviour
 				numOfPlayersPanel = GameObject.Find ("NumberofPlayersPanel");
 			}
 			if (numOfPlayersPanel != null) {
-				numOfPlayers = numOfPlayersPanel.transform.GetChild (0).GetComponent<UnityEngine.UI.Text> ();
+				numOfPlayers = numOfPlayersPanel.transform.GetChild (0).GetComponent<Text> ();
 			}
 			Invoke ("setNumOfPlayer", 0.1f);
 		}
@@ -101,7 +102,7 @@ public class SurvivalMode : MonoBehaviour
 		    (position == 4 && refObj.Lap == 4) ||
 		    (position == 3 && refObj.Lap == 5))
 		{
-			collide.GetComponent<AIHorseMap>().bar.transform.GetChild(0).transform.GetChild(0).GetComponent<UnityEngine.UI.Image>().enabled = false;//Turn off the dot representing the player
+			collide.GetComponent<AIHorseMap>().bar.transform.GetChild(0).transform.GetChild(0).GetComponent<Image>().enabled = false;//Turn off the dot representing the player
 			Destroy(collide.gameObject);
 			// The lap ends with its last arrival, so the next crossing starts the next lap.
 			position = 0;
