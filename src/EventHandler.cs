@@ -109,7 +109,7 @@ public class EventHandler : MonoBehaviour
 
 		originalSpeedBarFillAmount = UserPrefs.Item1Speed/11f;
 
-		if(Variables.currentModeType.Equals(Variables.ModeType.DoubleBetMode) == true)
+		if(Variables.currentModeType == Variables.ModeType.DoubleBetMode)
 		{
 			// 0.008 per second empties a full bar in 125 s.
 			staminaDecreaseFactor = 0.007999999f;
@@ -144,7 +144,7 @@ public class EventHandler : MonoBehaviour
 			// Counts scaled time, so the boost clock stops while the game is paused.
 			speedTimer -= Time.deltaTime;
 
-			speedBoostText.text = string.Empty + Mathf.Round(speedTimer);
+			speedBoostText.text = Mathf.Round(speedTimer).ToString();
 
 			// The boost is single-use: the purchase flag is cleared and saved when the timer runs
 			// out.

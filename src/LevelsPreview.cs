@@ -61,14 +61,13 @@ public class LevelsPreview : MonoBehaviour
 		if (!UserPrefs.isDoubleRewardPurchased) {
 			DoubleRewardText.SetActive (false);
 		}
-		string levelName = "";
 		// Analytics level names are one-based, so currentLevel 0 is logged as "1".
-		levelName = (UserPrefs.currentLevel+1).ToString ();
+		string levelName = (UserPrefs.currentLevel+1).ToString ();
 		SingeltonBase<GAManager>.Instance.LogProgressionEvent (GAProgressionStatus.Start, "WildWest", "WildWest", levelName, 0);
 		Variables.GamePlayPostImage = false;
 
 		handle = GameObject.FindWithTag ("Hud").GetComponent<EventHandler> ();
-		StatsWindows = handle.gameObject.transform.FindChild("TopLeft").FindChild("Stats").GetComponentInParent<MovementEffect>();
+		StatsWindows = handle.transform.FindChild("TopLeft").FindChild("Stats").GetComponentInParent<MovementEffect>();
 
 		Obj = gameObject.GetComponent<FadeInOut>();
 

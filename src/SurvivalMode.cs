@@ -102,7 +102,7 @@ public class SurvivalMode : MonoBehaviour
 		    (position == 4 && refObj.Lap == 4) ||
 		    (position == 3 && refObj.Lap == 5))
 		{
-			collide.GetComponent<AIHorseMap>().bar.transform.GetChild(0).transform.GetChild(0).GetComponent<Image>().enabled = false;//Turn off the dot representing the player
+			collide.GetComponent<AIHorseMap>().bar.transform.GetChild(0).GetChild(0).GetComponent<Image>().enabled = false;//Turn off the dot representing the player
 			Destroy(collide.gameObject);
 			// The lap ends with its last arrival, so the next crossing starts the next lap.
 			position = 0;
